@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class BannerScreenPanel : MonoBehaviour
+{
+    [SerializeField] DynamicCanvasScaler canvsScaler;
+
+    void Start()
+    {
+        GetComponent<RectTransform>().offsetMin += new Vector2(0f, AdMobManager.Instance.CalculateBannerHeight(canvsScaler));
+    }
+}
+
+public class BannerScreenPanel_Popup : MonoBehaviour
+{
+    void Start()
+    {
+        GetComponent<RectTransform>().offsetMin += new Vector2(0f, AdMobManager.Instance.CalculateBannerHeight(PopupManager.Instance.GetCanvasScaler()));
+    }
+}

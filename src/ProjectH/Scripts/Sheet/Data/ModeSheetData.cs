@@ -1,0 +1,2 @@
+using GoogleSheet.Core.Type;
+using UnityEngine;

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LocalizingFont : MonoBehaviour
+{
+    void Start()
+    {
+        MonoSingleton<LocalizingStringManager>.Instance.SetFont(GetComponent<UnityEngine.UI.Text>());
+    }
+
+}
