@@ -21,7 +21,7 @@ public class TileStart : Tile
         speedIcon.sprite = speedIconSprite[(int)mode.type];
         speedIcon.SetNativeSize();
 
-        if (mode.type == GameModeType.VeryEasy)
+        if (mode.type == ModeType.Star)
         {
             moreFasterText.gameObject.SetActive(false);
         }

@@ -64,6 +64,10 @@ public class SceneControlManager : MonoSingleton<SceneControlManager>
             case LoadingType.ScreenShot:
             case LoadingType.JewelShortage:
             case LoadingType.SongShortage:
+            case LoadingType.Fade_Default:
+            case LoadingType.Fade_Title:
+            case LoadingType.Fade_Try_Other:
+            case LoadingType.Tutorial_Game_Play:
                 yield return StartCoroutine(sceneLoading.FadeOut(loadType));
                 break;
         }
@@ -89,6 +93,10 @@ public class SceneControlManager : MonoSingleton<SceneControlManager>
             case LoadingType.ScreenShot:
             case LoadingType.JewelShortage:
             case LoadingType.SongShortage:
+            case LoadingType.Fade_Default:
+            case LoadingType.Fade_Title:
+            case LoadingType.Fade_Try_Other:
+            case LoadingType.Tutorial_Game_Play:
                 yield return StartCoroutine(sceneLoading.FadeIn(loadType));
                 break;
         }

@@ -139,7 +139,7 @@ public class UIManager : MonoSingleton<UIManager>
         if (PlayerDataManager.Instance.IsAlreadyReview())
             return false;
 
-        if ((GameManager.Instance.currentMode.type == ModeType.Story && GameManager.Instance.currentTier < 3) ||
+        if ((GameManager.Instance.currentMode.type == ModeType.Star && GameManager.Instance.currentTier < 3) ||
         (GameManager.Instance.currentMode.type == ModeType.Crown && GameManager.Instance.currentTier < 6))
             return false;
 
