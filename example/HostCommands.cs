@@ -138,7 +138,12 @@ public static class HostCommands
         var jewel = Find(typeof(UIManager)).FirstOrDefault() is UIManager ui && ((Camera)GameHost.Get(ui, "jewelCurrencyCamera")).gameObject.activeInHierarchy;
         if (jewel) sb.AppendLine("jewels: " + PlayerDataManager.Instance.GetOwnJewel());
         foreach (var root in EngineRoots())
-            Describe(root, sb);
+        {
+            if (popups.Count > 0 && !IsPersistent(root))
+                sb.AppendLine("(the " + root.name + " scene lies behind the popups)");
+            else
+                Describe(root, sb);
+        }
         sb.Append("---");
         return sb.ToString();
     }

@@ -25,6 +25,8 @@ public class DynamicScroll<T> : MonoBehaviour where T : ScrollData
     public void SetScroll(List<T> list, DynamicScrollItem<T> itemPrefab, RectTransform extraPrefab)
     {
         Clear();
+        if (list == null)
+            return;
         dataList = list;
 
         float y = padding_top;
