@@ -122,6 +122,13 @@ public static class HostCommands
         return string.Join("/", names);
     }
 
+    static string CustomTile(CustomizeTileUI custom)
+    {
+        var parts = new[] { "imageBottom", "imageTop", "imageHair", "imageEye", "imageLip" }
+            .Select(f => (Image)GameHost.Get(custom, f)).Where(i => i.enabled).Select(i => i.sprite.name);
+        return "custom tile body " + ((Image)GameHost.Get(custom, "imageBody")).color + string.Concat(parts.Select(p => " " + p));
+    }
+
     static string Rect(Component c)
     {
         var r = ((RectTransform)c.transform).worldRect;
@@ -157,6 +164,10 @@ public static class HostCommands
             var r = ((RectTransform)tile.transform).worldRect;
             if (r.yMax <= 0 || r.y >= UnityEngine.Screen.height) return;
             string extra = tile is TileStart ? " " + tile.GetComponentsInChildren<Text>().FirstOrDefault(t => t.text.Length > 0)?.text : "";
+            var skin = tile.GetComponentsInChildren<Image>().FirstOrDefault(i => i.enabled && i.sprite != null);
+            var custom = tile.GetComponentInChildren<CustomizeTileUI>();
+            if (custom != null) extra += " [" + CustomTile(custom) + "]";
+            else if (skin != null) extra += " [" + skin.sprite.name + "]";
             sb.AppendLine(string.Format("tile {0} col {1} row {2} len {3} {4}{5}{6}", tile.type, tile.col, tile.row, tile.length, Rect(tile),
                 tile.isClearTile ? " cleared" : "", extra));
             return;
@@ -165,6 +176,8 @@ public static class HostCommands
         {
             if (c is Text text && text.enabled && text.text.Length > 0) sb.AppendLine("text " + Path(go) + ": " + text.text);
             else if (c is Image image && image.enabled && image.sprite != null) sb.AppendLine("image " + Path(go) + ": " + image.sprite.name);
+            else if (c is InputField input && input.enabled) sb.AppendLine("input " + Path(go) + ": " + input.text);
+            else if (c is CustomizeTileUI custom) sb.AppendLine(CustomTile(custom) + " " + Path(go));
             else if (c is TileFail) sb.AppendLine("tile-fail " + Rect(c));
         }
         foreach (Transform child in go.transform)

@@ -11,11 +11,17 @@ public class PopupTests
         bool closed = false;
 
         Popup shop = popups.Open(PopupType.PopupIAPShop, () => closed = true);
-        Popup warning = popups.Open(PopupType.PopupWarning);
+        Popup rewardAd = popups.Open(PopupType.PopupRewardAd);
         Assert.False(shop.gameObject.activeSelf);
-        Assert.Equal(PopupType.PopupWarning, popups.GetCurrentPopupType());
+        Assert.Equal(PopupType.PopupRewardAd, popups.GetCurrentPopupType());
         Assert.True(BackBlocking.Instance.gameObject.activeSelf);
 
+        rewardAd.OnPopupClose();
+        Assert.True(shop.gameObject.activeSelf);
+        Popup warning = popups.Open(PopupType.PopupWarning);
+        Assert.True(shop.gameObject.activeSelf);
+        shop.OnPopupClose();
+        Assert.Same(warning, popups.GetCurrentPopup());
         warning.OnPopupClose();
         Assert.True(shop.gameObject.activeSelf);
         Assert.Same(shop, popups.GetCurrentPopup());
