@@ -164,10 +164,10 @@ public static class HostCommands
             var r = ((RectTransform)tile.transform).worldRect;
             if (r.yMax <= 0 || r.y >= UnityEngine.Screen.height) return;
             string extra = tile is TileStart ? " " + tile.GetComponentsInChildren<Text>().FirstOrDefault(t => t.text.Length > 0)?.text : "";
-            var skin = tile.GetComponentsInChildren<Image>().FirstOrDefault(i => i.enabled && i.sprite != null);
+            var skin = (Image)GameHost.Get(tile, "tileImage");
             var custom = tile.GetComponentInChildren<CustomizeTileUI>();
             if (custom != null) extra += " [" + CustomTile(custom) + "]";
-            else if (skin != null) extra += " [" + skin.sprite.name + "]";
+            else if (skin.gameObject.activeInHierarchy && skin.sprite != null) extra += " [" + skin.sprite.name + "]";
             sb.AppendLine(string.Format("tile {0} col {1} row {2} len {3} {4}{5}{6}", tile.type, tile.col, tile.row, tile.length, Rect(tile),
                 tile.isClearTile ? " cleared" : "", extra));
             return;
