@@ -144,13 +144,10 @@ public static class HostCommands
         if (popups.Count > 0) sb.AppendLine("popups: " + string.Join(" > ", popups.Select(p => p.type.ToString())));
         var jewel = Find(typeof(UIManager)).FirstOrDefault() is UIManager ui && ((Camera)GameHost.Get(ui, "jewelCurrencyCamera")).gameObject.activeInHierarchy;
         if (jewel) sb.AppendLine("jewels: " + PlayerDataManager.Instance.GetOwnJewel());
-        foreach (var root in EngineRoots())
-        {
-            if (popups.Count > 0 && !IsPersistent(root))
-                sb.AppendLine("(the " + root.name + " scene lies behind the popups)");
-            else
-                Describe(root, sb);
-        }
+        var roots = EngineRoots();
+        foreach (var root in roots.Where(IsPersistent)) Describe(root, sb);
+        if (popups.Count > 0) sb.AppendLine("behind the popups:");
+        foreach (var root in roots.Where(r => !IsPersistent(r))) Describe(root, sb);
         sb.Append("---");
         return sb.ToString();
     }

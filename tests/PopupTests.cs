@@ -76,4 +76,15 @@ public class PopupTests
         Assert.True(done);
         Assert.False(EffectManager.Instance.isJewelEffectPlaying);
     }
+
+    [Fact]
+    public void ResizedScreenReachesTheCanvasScaler()
+    {
+        using var game = new GameRun();
+        var scaler = PopupManager.Instance.GetCanvasScaler().GetComponent<UnityEngine.UI.CanvasScaler>();
+        Assert.Equal(0f, scaler.matchWidthOrHeight);
+        HostCommands.Run("resize 1920 1080");
+        Assert.Equal(ScreenOrientation.LandscapeLeft, UIManager.Instance.CurrentOrientationLandscapeOrPortrait);
+        Assert.Equal(1f, scaler.matchWidthOrHeight);
+    }
 }

@@ -12,7 +12,6 @@ public partial class SongListScroll
 {
     public List<SongData> GetSongList(SongListTapType tapType)
     {
-        GlobalSetting.LoadConfigData();
         List<SongData> result = new List<SongData>();
         Dictionary<int, SongData> songs = MonoSingleton<GameDataManager>.Instance.songs;
 

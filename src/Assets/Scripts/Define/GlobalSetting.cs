@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GlobalSetting
 {
-    public static int versionNumber;
+    public static int versionNumber = StringToVersionNumber(Application.version);
 
     public static int StringToVersionNumber(string version)
     {

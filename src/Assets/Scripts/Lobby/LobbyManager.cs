@@ -138,7 +138,6 @@ public class LobbyManager : MonoSingleton<LobbyManager>
 
     public void OpenUpdatedSongs()
     {
-        GlobalSetting.LoadConfigData();
         List<SongData> updatedSongs = new List<SongData>();
         foreach (SongData song in MonoSingleton<GameDataManager>.Instance.songs.Values)
         {

@@ -10,7 +10,6 @@ public class DynamicScroll<T> : MonoBehaviour where T : ScrollData
     public float spacing = 10;
 
     protected int snapSelectItem = 0;
-    protected List<T> dataList = new List<T>();
     protected List<DynamicScrollItem<T>> scrollItems = new List<DynamicScrollItem<T>>();
     private RectTransform extraItem;
 
@@ -27,7 +26,6 @@ public class DynamicScroll<T> : MonoBehaviour where T : ScrollData
         Clear();
         if (list == null)
             return;
-        dataList = list;
 
         float y = padding_top;
         for (int i = 0; i < list.Count; i++)
