@@ -12,5 +12,6 @@ public static class Program
             if (!HostCommands.Run(line))
                 break;
         }
+        UnityEngine.Engine.SendApplicationEvent("OnApplicationQuit");
     }
 }
