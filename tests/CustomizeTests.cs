@@ -27,7 +27,7 @@ public class CustomizeTests
         Assert.Equal(1, slot.clothBottom);
 
         Item(game, 2).OnClick();
-        var unlock = Assert.IsType<PopupCustomizeItemUnlock>(game.TopPopup);
+        Assert.IsType<PopupCustomizeItemUnlock>(game.TopPopup);
         game.Click("PopupCustomizeItemUnlock", "UnlockCustomItem");
         Assert.IsType<PopupIAPShop>(game.TopPopup);
         PopupManager.Instance.Close();
@@ -60,7 +60,7 @@ public class CustomizeTests
         Assert.Equal(2, player.GetCustomizedTileDatas().Count);
 
         popup.OnPopupClose();
-        var question = Assert.IsType<PopupCommon>(game.TopPopup);
+        Assert.IsType<PopupCommon>(game.TopPopup);
         game.Click("PopupCommon", "UseCallback");
         Assert.Equal(10000, player.GetSelectedTileID());
 
