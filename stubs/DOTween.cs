@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, OutBack, OutCirc, InOutQuad, OutQuad }
+    public enum Ease { Linear, OutBack, OutCirc }
     public enum RotateMode { Fast, LocalAxisAdd }
 
     public abstract class Tween
@@ -21,11 +21,8 @@ namespace DG.Tweening
         internal abstract void Begin();
         internal abstract void Apply(float t);
 
-        public bool IsActive() { return !killed; }
-        public bool IsComplete() { return completed; }
         public void Kill() { killed = true; DOTween.active.Remove(this); }
         public void Pause() { playing = false; }
-        public void Play() { playing = true; }
         public void Restart()
         {
             if (killed) return;
@@ -55,10 +52,8 @@ namespace DG.Tweening
         {
             switch (ease)
             {
-                case Ease.OutQuad: return 1 - (1 - t) * (1 - t);
                 case Ease.OutCirc: return (float)Math.Sqrt(1 - (t - 1) * (t - 1));
                 case Ease.OutBack: { const float c = 1.70158f; return 1 + (c + 1) * (float)Math.Pow(t - 1, 3) + c * (float)Math.Pow(t - 1, 2); }
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - (float)Math.Pow(-2 * t + 2, 2) / 2;
                 default: return t;
             }
         }

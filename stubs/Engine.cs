@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
         static readonly List<(string scene, AsyncOperation op)> pendingLoads = new List<(string, AsyncOperation)>();
-        static readonly List<Action> frameHooks = new List<Action>();
         public static readonly List<string> errors = new List<string>();
         public static Action<string> output = Console.WriteLine;
         public static string activeSceneName = "";
@@ -30,7 +29,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var go in roots.ToList()) DestroyObject(go);
-            roots.Clear(); sceneBuilders.Clear(); Purchasing.CodelessIAPStoreListener.Reset(); DG.Tweening.DOTween.KillAll(); prefabs.Clear(); pendingLoads.Clear(); frameHooks.Clear(); errors.Clear();
+            roots.Clear(); sceneBuilders.Clear(); Purchasing.CodelessIAPStoreListener.Reset(); DG.Tweening.DOTween.KillAll(); prefabs.Clear(); pendingLoads.Clear(); errors.Clear();
             Input.down.Clear();
             Time.time = 0; Time.frameCount = 0; quitRequested = false;
             Screen.width = 1080; Screen.height = 1920;
@@ -38,7 +37,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action builder) { sceneBuilders[name] = builder; }
-        public static void OnFrame(Action hook) { frameHooks.Add(hook); }
 
         /// Builds a prefab: objects made inside are assets, outside the scene, until instantiated.
         public static GameObject RegisterPrefab(string path, Func<GameObject> build)
@@ -49,7 +47,6 @@ namespace UnityEngine
             finally { buildingAsset = was; }
         }
         public static GameObject Prefab(string path) { prefabs.TryGetValue(path, out var go); return go; }
-        public static bool HasScene(string name) { return sceneBuilders.ContainsKey(name); }
 
         internal static void SetAsset(GameObject go, bool asset)
         {
@@ -97,7 +94,6 @@ namespace UnityEngine
                     if (!co.done && co.lastFrame != Time.frameCount && Ready(co)) Step(co);
             DG.Tweening.DOTween.Tick(Time.deltaTime);
             foreach (var b in AllActive()) if (b.started) Call(b, "FixedUpdate");
-            foreach (var hook in frameHooks.ToList()) hook();
             Input.down.Clear();
             ProcessLoads();
         }
@@ -240,7 +236,6 @@ namespace UnityEngine
                 case Coroutine other: return other.done;
                 case WaitForSeconds _: return Time.time >= co.resumeTime - 1e-4f;
                 case AsyncOperation op: return op.isDone;
-                case DG.Tweening.Tween tween: return !tween.IsActive() || tween.IsComplete();
                 default: return true;
             }
         }

@@ -14,7 +14,6 @@ namespace LitJson
         {
             get { return element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : element.EnumerateObject().Count(); }
         }
-        public bool ContainsKey(string key) { return element.ValueKind == JsonValueKind.Object && element.TryGetProperty(key, out _); }
         public override string ToString() { return element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText(); }
     }
 

@@ -9,7 +9,7 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { Consumable, NonConsumable }
 
     public class PayoutDefinition
     {
@@ -30,7 +30,6 @@ namespace UnityEngine.Purchasing
         public decimal localizedPrice;
         public string isoCurrencyCode;
         public string localizedTitle;
-        public string localizedPriceString { get { return isoCurrencyCode + " " + localizedPrice; } }
     }
 
     public class Product

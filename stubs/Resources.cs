@@ -73,13 +73,8 @@ namespace UnityEngine
         /// Forgets what was read, so the next call reads the file again.
         public static void Reload() { values = null; }
 
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static int GetInt(string key, int defaultValue = 0) { return Values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; }
-        public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {

@@ -29,7 +29,6 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
         public virtual void SetMaterialDirty() { }
         public virtual void SetVerticesDirty() { }
         protected virtual void OnPopulateMesh(VertexHelper vh) { }
@@ -39,7 +38,6 @@ namespace UnityEngine.UI
     public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
     }
 
     public class Text : Graphic

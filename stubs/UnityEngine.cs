@@ -21,8 +21,8 @@ namespace UnityEngine
 
     public enum HideFlags { None = 0, DontSave = 52, HideAndDontSave = 61 }
     public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
-    public enum SystemLanguage { English, Korean, Japanese, ChineseTraditional, Indonesian, Portuguese, Vietnamese, Thai }
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum SystemLanguage { Korean, Japanese, ChineseTraditional, Indonesian, Portuguese, Vietnamese, Thai }
+    public enum KeyCode { Escape }
 
     public class Object
     {
@@ -198,7 +198,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class Coroutine
@@ -236,8 +235,6 @@ namespace UnityEngine
             foreach (var co in coroutines.Where(c => c.root == routine).ToList()) Engine.Stop(co);
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.Stop(routine); }
-        public void StopAllCoroutines() { foreach (var co in coroutines.ToList()) Engine.Stop(co); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -268,15 +265,12 @@ namespace UnityEngine
             if (wasActive && !isActive) foreach (var b in before) Engine.Disabled(b);
             if (!wasActive && isActive) Engine.Activated(gameObject);
         }
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
         public void SetSiblingIndex(int index)
         {
             if (parentValue == null) return;
             parentValue.children.Remove(this);
             parentValue.children.Insert(Math.Max(0, Math.Min(index, parentValue.children.Count)), this);
         }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
         public Transform Find(string path)
         {
@@ -304,9 +298,6 @@ namespace UnityEngine
         public Vector2 max { get { return new Vector2(x + width, y + height); } }
         public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
         public Vector2 size { get { return new Vector2(width, height); } }
-        public float xMin { get { return x; } }
-        public float yMin { get { return y; } }
-        public float xMax { get { return x + width; } }
         public float yMax { get { return y + height; } }
         public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
     }
@@ -379,17 +370,13 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float depth;
-        public static Camera main { get { return UnityEngine.Object.FindObjectOfType<Camera>(); } }
         public Vector3 WorldToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, 0); }
-        public Vector3 ScreenToWorldPoint(Vector3 p) { return p; }
     }
 
     public class Animator : Behaviour
     {
         public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void Play(string name) { parameters["state"] = name; }
     }
 
     public class AudioSource : Behaviour
@@ -397,8 +384,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public void PlayOneShot(AudioClip clip) { Debug.Log("[sound] " + (clip == null ? "(none)" : clip.name)); }
-        public void Play() { PlayOneShot(clip); }
-        public void Stop() { }
     }
 
     public class YieldInstruction { }
@@ -411,15 +396,12 @@ namespace UnityEngine
     {
         public bool allowSceneActivation = true;
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0.9f; } }
     }
 
     public static class Time
     {
         public static float deltaTime = 1f / 60f;
         public static float time;
-        public static float unscaledDeltaTime { get { return deltaTime; } }
-        public static float realtimeSinceStartup { get { return time; } }
         public static int frameCount;
     }
 
@@ -438,17 +420,13 @@ namespace UnityEngine
     public static class Application
     {
         public static string version = "1.0.0";
-        public static bool isPlaying = true;
         public static bool IsPlaying(Object obj) { return true; }
         public static void Quit() { Engine.quitRequested = true; Debug.Log("Application.Quit"); }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseTraditional; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Engine.Print(message?.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
         public static void LogError(object message) { Log(message); }
     }
 
@@ -458,12 +436,10 @@ namespace UnityEngine
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
     }
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Abs(float v) { return Math.Abs(v); }
         public static int Abs(int v) { return Math.Abs(v); }
         public static float Min(float a, float b) { return Math.Min(a, b); }
@@ -471,7 +447,6 @@ namespace UnityEngine
         public static float Max(float a, float b) { return Math.Max(a, b); }
         public static int Max(int a, int b) { return Math.Max(a, b); }
         public static float Round(float v) { return (float)Math.Round(v, MidpointRounding.ToEven); }
-        public static int RoundToInt(float v) { return (int)Round(v); }
         public static int FloorToInt(float v) { return (int)Math.Floor(v); }
         public static int CeilToInt(float v) { return (int)Math.Ceiling(v); }
         public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
@@ -520,7 +495,6 @@ namespace UnityEngine
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return a.x == b.x && a.y == b.y && a.z == b.z; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public override bool Equals(object o) { return o is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
         public override string ToString() { return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
@@ -540,11 +514,7 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color red { get { return new Color(1, 0, 0); } }
-        public static Color green { get { return new Color(0, 1, 0); } }
-        public static Color blue { get { return new Color(0, 0, 1); } }
-        public static Color yellow { get { return new Color(1, 0.92f, 0.016f); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
         public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }

@@ -140,7 +140,7 @@ public class PlayTests
         StartSong(game, 0, 0);
         Tile tile = CurrentTile(game);
         Rect rect = ((RectTransform)tile.transform).worldRect;
-        float emptyX = tile.col == 0 ? rect.xMax + rect.width / 2 : rect.x - rect.width / 2;
+        float emptyX = tile.col == 0 ? rect.x + rect.width * 1.5f : rect.x - rect.width / 2;
         HostCommands.Tap(new Vector2(emptyX, rect.center.y));
 
         Assert.False(GameManager.Instance.isPlaying);
