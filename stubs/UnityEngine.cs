@@ -42,7 +42,6 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null); }
 
         static Object Clone(Object original, Transform parent)
@@ -160,7 +159,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag = "Untagged";
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -285,7 +283,6 @@ namespace UnityEngine
         public Transform FindChild(string path) { return Find(path); }
 
         public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
         public virtual Vector3 localPosition { get; set; }
         public virtual Vector3 position { get { return localPosition; } set { localPosition = value; } }
     }
@@ -295,7 +292,6 @@ namespace UnityEngine
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
         public Vector2 min { get { return new Vector2(x, y); } }
-        public Vector2 max { get { return new Vector2(x + width, y + height); } }
         public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
         public Vector2 size { get { return new Vector2(width, height); } }
         public float yMax { get { return y + height; } }
