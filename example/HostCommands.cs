@@ -42,14 +42,6 @@ public static class HostCommands
         Engine.Frame();
     }
 
-    static List<GameObject> EngineRoots()
-    {
-        var roots = Engine.Roots.ToList();
-        return roots.Where(r => !IsPersistent(r)).Concat(roots.Where(IsPersistent)).ToList();
-    }
-
-    static bool IsPersistent(GameObject go) { return go.GetComponent<FirstLoadObject>() != null || go.hideFlags != HideFlags.None; }
-
     static IEnumerable<GameObject> Walk(GameObject go)
     {
         if (!go.activeInHierarchy) yield break;
@@ -61,7 +53,7 @@ public static class HostCommands
     /// The active components of a type, in the order they are drawn.
     public static List<Component> Find(Type type)
     {
-        return EngineRoots().SelectMany(Walk).Select(go => go.GetComponent(type)).Where(c => c != null).ToList();
+        return Engine.DrawOrder().SelectMany(Walk).Select(go => go.GetComponent(type)).Where(c => c != null).ToList();
     }
 
     public static Type TypeByName(string name)
@@ -144,10 +136,10 @@ public static class HostCommands
         if (popups.Count > 0) sb.AppendLine("popups: " + string.Join(" > ", popups.Select(p => p.type.ToString())));
         var jewel = Find(typeof(UIManager)).FirstOrDefault() is UIManager ui && ((Camera)GameHost.Get(ui, "jewelCurrencyCamera")).gameObject.activeInHierarchy;
         if (jewel) sb.AppendLine("jewels: " + PlayerDataManager.Instance.GetOwnJewel());
-        var roots = EngineRoots();
-        foreach (var root in roots.Where(IsPersistent)) Describe(root, sb);
+        var roots = Engine.DrawOrder();
+        foreach (var root in roots.Where(Engine.IsPersistent)) Describe(root, sb);
         if (popups.Count > 0) sb.AppendLine("behind the popups:");
-        foreach (var root in roots.Where(r => !IsPersistent(r))) Describe(root, sb);
+        foreach (var root in roots.Where(r => !Engine.IsPersistent(r))) Describe(root, sb);
         sb.Append("---");
         return sb.ToString();
     }

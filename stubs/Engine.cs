@@ -75,7 +75,7 @@ namespace UnityEngine
         public static void LoadNow(string scene)
         {
             foreach (var go in roots.ToList())
-                if (!go.keepOnLoad && (go.hideFlags & HideFlags.DontSave) != HideFlags.DontSave) DestroyObject(go);
+                if (!IsPersistent(go)) DestroyObject(go);
             activeSceneName = scene;
             sceneBuilders[scene]();
         }
@@ -268,19 +268,17 @@ namespace UnityEngine
         }
 
         // ---- Instantiate
-        internal static GameObject Copy(GameObject original, Transform parent)
+        internal static GameObject Copy(GameObject original)
         {
             var map = new Dictionary<object, object>();
             bool was = buildingAsset;
-            buildingAsset = parent != null && parent.gameObject.isAsset;
+            buildingAsset = false;
             GameObject copy;
             try { copy = CopyTree(original, map); }
             finally { buildingAsset = was; }
             foreach (var pair in map.ToList())
-                if (pair.Key is Component oc && !(oc is Transform)) Serialization.CopyFields(oc, (Component)pair.Value, map);
-                else if (pair.Key is Transform ot) Serialization.CopyFields(ot, (Transform)pair.Value, map);
+                if (pair.Key is Component component) Serialization.CopyFields(component, pair.Value, map);
             copy.name = original.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent);
             if (copy.activeInHierarchy) Activated(copy);
             return copy;
         }
@@ -313,12 +311,23 @@ namespace UnityEngine
         }
 
         // ---- pointer
-        /// The handlers under a screen point, topmost first; the persistent (popup) layers lie above the scene.
+        /// Kept across scene loads: marked with DontDestroyOnLoad or HideFlags.DontSave.
+        public static bool IsPersistent(GameObject go)
+        {
+            return go.keepOnLoad || (go.hideFlags & HideFlags.DontSave) == HideFlags.DontSave;
+        }
+
+        /// The root objects in drawing order: the scene, then the persistent (popup) layers above it.
+        public static List<GameObject> DrawOrder()
+        {
+            return roots.Where(r => !IsPersistent(r)).Concat(roots.Where(IsPersistent)).ToList();
+        }
+
+        /// The handlers under a screen point, topmost first.
         public static List<Component> Raycast(Vector2 point)
         {
-            var ordered = roots.Where(r => !r.keepOnLoad).Concat(roots.Where(r => r.keepOnLoad)).ToList();
             var hits = new List<Component>();
-            foreach (var root in ordered)
+            foreach (var root in DrawOrder())
                 foreach (var go in Walk(root, false))
                 {
                     if (!go.components.Any(c => IsHandler(c))) continue;

@@ -41,13 +41,13 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
         public override string ToString() { return name; }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original); }
 
-        static Object Clone(Object original, Transform parent)
+        static Object Clone(Object original)
         {
-            if (original is GameObject go) return Engine.Copy(go, parent);
-            if (original is Component c) return Engine.Copy(c.gameObject, parent).GetComponent(c.GetType());
+            if (original is GameObject go) return Engine.Copy(go);
+            if (original is Component c) return Engine.Copy(c.gameObject).GetComponent(c.GetType());
             var copy = (Object)original.GetType().GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
             copy.name = original.name + "(Clone)";
             return copy;
