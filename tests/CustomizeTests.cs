@@ -71,4 +71,27 @@ public class CustomizeTests
         Assert.Contains("[custom tile body #C68642FF ClothBottom_3]", HostCommands.Screen());
         game.AssertNoErrors();
     }
+
+    [Fact]
+    public void CustomTileEditsAreKeptWhenTheGamePausesOrQuits()
+    {
+        using var first = new GameRun();
+        first.Click("LobbyManager", "OpenCustomize");
+        first.Click("BodyColorButton#3", "SelectColor");
+        first.TopPopup.OnPopupClose();
+        first.Click("PopupCommon", "OnPopupClose");
+        Engine.SendApplicationEvent("OnApplicationPause", true);
+        Engine.Reset();
+
+        using var second = new GameRun(first.PrefsDir);
+        Assert.Equal(GameHost.ParseColor("#8D5524"), PlayerDataManager.Instance.GetCustomizedTileDatas()[0].bodyColor);
+        second.Click("LobbyManager", "OpenCustomize");
+        second.Click("CustomizeItemScroll", "ToggleValueChanged", "Hair");
+        Item(second, 1).OnClick();
+        Engine.SendApplicationEvent("OnApplicationQuit");
+        Engine.Reset();
+
+        using var third = new GameRun(first.PrefsDir);
+        Assert.Equal(1, PlayerDataManager.Instance.GetCustomizedTileDatas()[0].hair);
+    }
 }

@@ -61,6 +61,17 @@ public class PlayerDataManager : MonoSingleton<PlayerDataManager>
         PlayerPrefs.Save();
     }
 
+    private void OnApplicationPause(bool pause)
+    {
+        if (pause)
+            SaveData();
+    }
+
+    private void OnApplicationQuit()
+    {
+        SaveData();
+    }
+
     public TutorialCompleteData GetTutorialData()
     {
         return data.tutorialData;
