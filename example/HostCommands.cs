@@ -117,7 +117,7 @@ public static class HostCommands
     static string CustomTile(CustomizeTileUI custom)
     {
         var parts = new[] { "imageBottom", "imageTop", "imageHair", "imageEye", "imageLip" }
-            .Select(f => (Image)GameHost.Get(custom, f)).Where(i => i.enabled).Select(i => i.sprite.name);
+            .Select(f => (Image)GameHost.Get(custom, f)).Where(i => i.enabled && i.sprite != null).Select(i => i.sprite.name);
         return "custom tile body " + ((Image)GameHost.Get(custom, "imageBody")).color + string.Concat(parts.Select(p => " " + p));
     }
 
@@ -168,6 +168,9 @@ public static class HostCommands
             else if (c is InputField input && input.enabled) sb.AppendLine("input " + Path(go) + ": " + input.text);
             else if (c is CustomizeTileUI custom) sb.AppendLine(CustomTile(custom) + " " + Path(go));
             else if (c is TileFail) sb.AppendLine("tile-fail " + Rect(c));
+            else if (c is CanvasScaler scaler) sb.AppendLine("canvas scaler " + Path(go) + ": match " + scaler.matchWidthOrHeight.ToString(inv));
+            else if (c is CanvasGroup panel && go.transform.parent.GetComponent<SceneLoading>() != null)
+                sb.AppendLine("loading panel " + go.name + ": alpha " + panel.alpha.ToString("0.00", inv));
         }
         foreach (Transform child in go.transform)
             Describe(child.gameObject, sb);

@@ -52,6 +52,7 @@ public class CustomizeTests
         Assert.Same(popup, game.TopPopup);
         Item(game, 3).OnClick();
         Assert.Equal(3, slot.clothBottom);
+        Assert.False(((LockUI)GameHost.Get(Item(game, 2), "lockUI")).gameObject.activeInHierarchy);
 
         game.Click("PopupCustomizeTile", "AddCustomizeTileSlot");
         Assert.Equal(2, player.GetCustomizedTileDatas().Count);
