@@ -169,7 +169,7 @@ public static class HostCommands
             else if (c is CustomizeTileUI custom) sb.AppendLine(CustomTile(custom) + " " + Path(go));
             else if (c is TileFail) sb.AppendLine("tile-fail " + Rect(c));
             else if (c is CanvasScaler scaler) sb.AppendLine("canvas scaler " + Path(go) + ": match " + scaler.matchWidthOrHeight.ToString(inv));
-            else if (c is CanvasGroup panel && go.transform.parent.GetComponent<SceneLoading>() != null)
+            else if (c is CanvasGroup panel && go.transform.parent?.GetComponent<SceneLoading>() != null)
                 sb.AppendLine("loading panel " + go.name + ": alpha " + panel.alpha.ToString("0.00", inv));
         }
         foreach (Transform child in go.transform)
