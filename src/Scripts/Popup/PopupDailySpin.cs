@@ -234,10 +234,10 @@ public class PopupDailySpin : Popup
 
     public IEnumerator OnPressSpin2()
     {
-        yield return new WaitForSeconds(0.1f); // 버튼 입력 강도를 위해 0.1초 indicate
-        playSpinCountInOneTime++;
         isSpin = true;
         enableButton = false;
+        yield return new WaitForSeconds(0.1f); // 버튼 입력 강도를 위해 0.1초 indicate
+        playSpinCountInOneTime++;
         closeButton.SetActive(false);
 
         StopShowCloseButtonDelay();
@@ -278,7 +278,7 @@ public class PopupDailySpin : Popup
             percentage += spinRewardInfos[i].percentage;
         }
 
-        return -1;
+        return spinRewardInfos.Length - 1;
     }
 
     private void DoSpinResult()
