@@ -14,6 +14,7 @@ public class DailySpinTests
         var spin = Assert.IsType<PopupDailySpin>(game.TopPopup);
 
         game.Click("PopupDailySpin", "OnPressSpin");
+        game.Click("PopupDailySpin", "OnPressSpin");
         game.Wait(7f);
         int slot = (int)GameHost.Get(spin, "resultIndex");
         DailySpinSheetData data = GameDataManager.Instance.dailySpinData.Single(d => d.Spinno == slot + 1);
@@ -81,6 +82,7 @@ public class DailySpinTests
     {
         using var game = new GameRun();
         game.Click("LobbyManager", "OpenShareGame");
+        Assert.Contains("sliderGoalUI0/textGoal: 5次", HostCommands.Screen());
         game.Click("PopupShareGame", "ShareGame");
         Assert.IsType<PopupShareGame>(game.TopPopup);
         var jewelGet = (PopupJewelGet)PopupManager.Instance.Open(PopupType.PopupJewelGet);

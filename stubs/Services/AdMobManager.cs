@@ -48,9 +48,4 @@ public class AdMobManager : MonoSingleton<AdMobManager>
         if (callback != null)
             callback();
     }
-
-    public void ShowSettingDialog()
-    {
-        Debug.Log("[ads] setting dialog");
-    }
 }

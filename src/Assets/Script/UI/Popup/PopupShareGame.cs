@@ -19,7 +19,8 @@ public class PopupShareGame : Popup
     public override void OnPopupShow()
     {
         YCoolSDK.Channel.Utils.Log("PopupShareGame::OnPopupShow");
-        MonoSingleton<AdMobManager>.Instance.ShowSettingDialog();
+        base.OnPopupShow();
+        SetSlider();
     }
 
     private void SetSlider()
