@@ -8,6 +8,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
+        public Camera pressEventCamera;
     }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }

@@ -363,6 +363,16 @@ namespace UnityEngine
         }
     }
 
+    public static class RectTransformUtility
+    {
+        /// A canvas here is drawn straight onto the screen, so no camera is needed.
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+        {
+            localPoint = screenPoint - (Vector2)rect.position;
+            return true;
+        }
+    }
+
     public class Camera : Behaviour
     {
         public float depth;

@@ -328,7 +328,8 @@ public class GameBoardManager : MonoSingleton<GameBoardManager>, IPointerDownHan
         if (!MonoSingleton<GameManager>.Instance.isPlaying)
             return;
 
-        Vector2 boardPos = eventData.position - boardRT.worldRect.min;
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(boardRT, eventData.position, eventData.pressEventCamera, out Vector2 localPos);
+        Vector2 boardPos = localPos - boardRT.rect.min;
         int row = Mathf.FloorToInt((boardPos.y + boardOffset) / GetTileHeight());
         int col = Mathf.FloorToInt(boardPos.x / GetTileWidth());
 
