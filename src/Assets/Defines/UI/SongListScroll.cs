@@ -66,7 +66,7 @@ public partial class SongListScroll : DynamicScroll<SongData>
         {
             crossPromotionObject.gameObject.SetActive(false);
             gameShareObject.gameObject.SetActive(false);
-            padding_top = gameShareObject.rect.height;
+            padding_top = 0;
         }
         else
         {
@@ -80,7 +80,7 @@ public partial class SongListScroll : DynamicScroll<SongData>
             {
                 crossPromotionObject.gameObject.SetActive(false);
                 gameShareObject.gameObject.SetActive(false);
-                padding_top = crossPromotionObject.rect.height;
+                padding_top = 0;
             }
         }
 

@@ -375,7 +375,9 @@ public class PopupCustomizeTile : Popup
         var bluePrint = MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas();
         if (isDetail)
         {
-            bodyColorSlider.SetColorSlider(bluePrint[previewScroll.GetSelectedIndex()].bodyColor);
+            var selected = previewScroll.GetSelectedIndex();
+            if (selected < 0 || selected >= bluePrint.Count) return;
+            bodyColorSlider.SetColorSlider(bluePrint[selected].bodyColor);
             DetailColorEditPanel.SetActive(true);
             SimpleColorEditPanel.SetActive(false);
         }
