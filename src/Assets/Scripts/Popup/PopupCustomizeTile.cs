@@ -372,12 +372,11 @@ public class PopupCustomizeTile : Popup
     /// </summary>
     public void ChangeColorPanel(bool isDetail)
     {
-        var bluePrint = MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas();
         if (isDetail)
         {
-            var selected = previewScroll.GetSelectedIndex();
-            if (selected < 0 || selected >= bluePrint.Count) return;
-            bodyColorSlider.SetColorSlider(bluePrint[selected].bodyColor);
+            var selected = GetSelectedCustomTile();
+            if (selected == null) return;
+            bodyColorSlider.SetColorSlider(selected.bodyColor);
             DetailColorEditPanel.SetActive(true);
             SimpleColorEditPanel.SetActive(false);
         }
