@@ -1,5 +1,5 @@
-// Stand-ins for the publishers' SDK names the scripts use: the channel log (YCoolSDK,
-// GarleTraSDK), the sheet importer's and support namespaces, and the push notification result.
+// Stand-ins for the publishers' SDK names the scripts use: the channel log (YCoolSDK),
+// the sheet importer's and support namespaces, and the push notification result.
 namespace YCoolSDK.Channel
 {
     public static class Utils
@@ -11,14 +11,6 @@ namespace YCoolSDK.Channel
 namespace YCoolSDK
 {
     public static class Sdk { }
-}
-
-namespace GarleTraSDK.Channel
-{
-    public static class Utils
-    {
-        public static void Log(string message) { UnityEngine.Debug.Log(message); }
-    }
 }
 
 namespace GoogleSheet.Core.Type

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using DG.Tweening;
 using UnityEngine;
-using GarleTraSDK.Channel;
+using YCoolSDK.Channel;
 
 public class PopupDailySpin : Popup
 {

@@ -2,7 +2,7 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using GarleTraSDK.Channel;
+using YCoolSDK.Channel;
 using System.Linq;
 
 public class PopupCustomizeTile : Popup
