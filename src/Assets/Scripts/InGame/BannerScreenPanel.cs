@@ -9,11 +9,3 @@ public class BannerScreenPanel : MonoBehaviour
         GetComponent<RectTransform>().offsetMin += new Vector2(0f, AdMobManager.Instance.CalculateBannerHeight(canvsScaler));
     }
 }
-
-public class BannerScreenPanel_Popup : MonoBehaviour
-{
-    void Start()
-    {
-        GetComponent<RectTransform>().offsetMin += new Vector2(0f, AdMobManager.Instance.CalculateBannerHeight(PopupManager.Instance.GetCanvasScaler()));
-    }
-}
