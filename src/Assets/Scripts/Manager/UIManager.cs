@@ -139,8 +139,8 @@ public class UIManager : MonoSingleton<UIManager>
         if (PlayerDataManager.Instance.IsAlreadyReview())
             return false;
 
-        if ((GameManager.Instance.currentMode.type == ModeType.Star && GameManager.Instance.currentTier < 3) ||
-        (GameManager.Instance.currentMode.type == ModeType.Crown && GameManager.Instance.currentTier < 6))
+        if ((GameManager.Instance.currentMode.type == ModeType.Star && GameManager.Instance.currentTier < TierInfo.oneStepTierSize) ||
+        (GameManager.Instance.currentMode.type == ModeType.Crown && GameManager.Instance.currentTier < TierInfo.GetMaxTier()))
             return false;
 
 

@@ -72,7 +72,7 @@ public class PopupCustomizeTile : Popup
 
         if (lastEditItemIndex >= 0)
         {
-            if (MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID() != 10000 + lastEditItemIndex)
+            if (MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID() != PlayerDataManager.customizeTileIdStart + lastEditItemIndex)
             {
                 var popup = MonoSingleton<PopupManager>.Instance.Open(PopupType.PopupCommon) as PopupCommon;
                 popup.SetData(QuestionMessageType.Apply_Custom_Tile, ApplyCustomTile);
@@ -92,7 +92,7 @@ public class PopupCustomizeTile : Popup
     {
         if (lastEditItemIndex < 0) return;
 
-        int newTileID = 10000 + lastEditItemIndex;
+        int newTileID = PlayerDataManager.customizeTileIdStart + lastEditItemIndex;
         MonoSingleton<PlayerDataManager>.Instance.SelectTile(newTileID);
     }
 

@@ -40,7 +40,7 @@ public class TileLongBig : Tile
     public override void SetImage()
     {
         int selectedTileID = MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID();
-        if (selectedTileID >= 10000)
+        if (selectedTileID >= PlayerDataManager.customizeTileIdStart)
         {
             CustomizedTileData customizedTileData = MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileData(selectedTileID);
             int longTileNum = MonoSingleton<GameDataManager>.Instance.customizeItemBottom[customizedTileData.clothBottom].longTileNum;

@@ -10,7 +10,7 @@ public class TileNormal : Tile
     public override void SetImage()
     {
         int selectedTileID = MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID();
-        if (selectedTileID >= 10000)
+        if (selectedTileID >= PlayerDataManager.customizeTileIdStart)
         {
             customizeTile.gameObject.SetActive(true);
             tileImage.gameObject.SetActive(false);

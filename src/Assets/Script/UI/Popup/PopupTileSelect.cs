@@ -21,7 +21,7 @@ public class PopupTileSelect : Popup
 
 	public void SetData()
     {
-        if (MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID() >= 10000)
+        if (MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID() >= PlayerDataManager.customizeTileIdStart)
         {
             tileToggle.isOn = false;
             customTileToggle.isOn = true;
@@ -101,9 +101,9 @@ public class PopupTileSelect : Popup
 
     public void ShowTileName(int tileID)
     {
-        if(tileID >= 10000)
+        if(tileID >= PlayerDataManager.customizeTileIdStart)
         {
-            MonoSingleton<LocalizingStringManager>.Instance.SetTextString(textTileName, MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas()[tileID%10000].tileName);
+            MonoSingleton<LocalizingStringManager>.Instance.SetTextString(textTileName, MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas()[tileID % PlayerDataManager.customizeTileIdStart].tileName);
         }
         else
         {

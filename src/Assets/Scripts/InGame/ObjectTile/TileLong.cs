@@ -39,7 +39,7 @@ public class TileLong : Tile
     public override void SetImage()
     {
         int customizedTileId=MonoSingleton<PlayerDataManager>.Instance.GetSelectedTileID();
-        if(customizedTileId >= 10000)
+        if(customizedTileId >= PlayerDataManager.customizeTileIdStart)
         {
             CustomizedTileData customizedTileData=MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileData(customizedTileId);
             int updateLongTileId=MonoSingleton<GameDataManager>.Instance.customizeItemBottom[customizedTileData.clothBottom].longTileNum;
