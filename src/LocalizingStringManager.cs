@@ -61,7 +61,7 @@ public class LocalizingStringManager : MonoSingleton<LocalizingStringManager>
     }
   }
 
-  public string ChangeLauText(string key)
+  public string ChangeLangText(string key)
   {
     string result = key;
     switch (result)
@@ -695,7 +695,7 @@ public class LocalizingStringManager : MonoSingleton<LocalizingStringManager>
   {
     if (dicStringByKey.ContainsKey(key))
     {
-      return ChangeLauText(key);
+      return ChangeLangText(key);
     }
     else
     {

@@ -220,7 +220,7 @@ public class PopupDailySpin : Popup
         Utils.Log("获得次数:" + MonoSingleton<PlayerDataManager>.Instance.GetDailySpinCount());
         if (MonoSingleton<PlayerDataManager>.Instance.GetDailySpinCount() == 0)
         {
-            StartCoroutine(OnPressSpin2());
+            StartCoroutine(SpinCoroutine());
             return;
         }
 
@@ -229,10 +229,10 @@ public class PopupDailySpin : Popup
 
     public void OnPressSpin1()
     {
-        StartCoroutine(OnPressSpin2());
+        StartCoroutine(SpinCoroutine());
     }
 
-    public IEnumerator OnPressSpin2()
+    public IEnumerator SpinCoroutine()
     {
         isSpin = true;
         enableButton = false;

@@ -60,13 +60,13 @@ public class GetJewelByAdButton : MonoBehaviour
 
     public void GameMainUI()
     {
-        var ttt = jewelAmountText.transform.parent.parent.GetComponentsInChildren<Transform>();
-        for (var i = 0; i < ttt.Length; i++)
+        var children = jewelAmountText.transform.parent.parent.GetComponentsInChildren<Transform>();
+        for (var i = 0; i < children.Length; i++)
         {
-            if (ttt[i].name == "TextFree")
+            if (children[i].name == "TextFree")
             {
-                ttt[i].GetComponent<Text>().fontSize = 10;
-                ttt[i].GetComponent<Text>().text = "";
+                children[i].GetComponent<Text>().fontSize = 10;
+                children[i].GetComponent<Text>().text = "";
             }
         }
 

@@ -56,9 +56,9 @@ public class SongParser
         {
             string key = trackData[i]["name"].ToString();
             float keyDuration = float.Parse(trackData[i]["duration"].ToString());
-            float stratTime = float.Parse(trackData[i]["time"].ToString());
+            float startTime = float.Parse(trackData[i]["time"].ToString());
             int length = (int)Mathf.Round(keyDuration * 4);
-            int startRow = (int)Mathf.Round(stratTime * 4) + 3;
+            int startRow = (int)Mathf.Round(startTime * 4) + 3;
 
             TileGenerateType tileGenerateType = GetTileType(key, keyDuration);
             if (key.EndsWith("-1"))
@@ -75,7 +75,7 @@ public class SongParser
 
             int j = i + 1;
             Chord newChord = new Chord();
-            newChord.startTime = stratTime;
+            newChord.startTime = startTime;
             newChord.startRow = startRow;
             newChord.length = length;
             newChord.tileGenerateType = tileGenerateType;
@@ -85,7 +85,7 @@ public class SongParser
                 if (!IsNoteKey(noteKey)) break;
                 Note newNote = new Note();
                 newNote.key = trackData[j]["name"].ToString();
-                newNote.delay = float.Parse(trackData[j]["time"].ToString()) - stratTime;
+                newNote.delay = float.Parse(trackData[j]["time"].ToString()) - startTime;
                 newChord.noteList.Add(newNote);
             }
             song.chordList.Add(newChord);

@@ -164,7 +164,7 @@ public class UIManager : MonoSingleton<UIManager>
 
 
 
-    public void XUNzhao()
+    public void AdjustJewelButtons()
     {
         
         Transform[] trans = this.GetComponentsInChildren<Transform>();
@@ -189,7 +189,7 @@ public class UIManager : MonoSingleton<UIManager>
 
     void Start()
     {
-        XUNzhao();
+        AdjustJewelButtons();
     }
 
 }

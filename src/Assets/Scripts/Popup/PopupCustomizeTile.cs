@@ -361,10 +361,10 @@ public class PopupCustomizeTile : Popup
     public CustomizedTileData GetSelectedCustomTile()
     {
         var index = previewScroll.GetSelectedIndex();
-        var bluePrint = MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas();
-        if (index < 0 || index >= bluePrint.Count)
+        var items = MonoSingleton<PlayerDataManager>.Instance.GetCustomizedTileDatas();
+        if (index < 0 || index >= items.Count)
             return null;
-        return bluePrint[index];
+        return items[index];
     }
 
     /// <summary>

@@ -142,12 +142,12 @@ public class TileLong : Tile
 
         float currentPlayTime = 0f;
         float targetTime = 0.25f * (length - 1) + 0.125f;
-        float soubdChordRatio = MonoSingleton<GameBoardManager>.Instance.currentBPM / 120f;
+        float speedFactor = MonoSingleton<GameBoardManager>.Instance.currentBPM / 120f;
         while (isTouching && currentPlayTime <= targetTime)
         {
             float height = Mathf.MoveTowards(touchImage.sizeDelta.y, touchStopLength, MonoSingleton<GameBoardManager>.Instance.GetBoardSpeed());
             touchImage.sizeDelta = new Vector2(touchImage.sizeDelta.x, height);
-            currentPlayTime += Time.deltaTime * soubdChordRatio;
+            currentPlayTime += Time.deltaTime * speedFactor;
             yield return null;
         }
         isTouching = false;
