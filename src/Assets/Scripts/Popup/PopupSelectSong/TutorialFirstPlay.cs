@@ -15,7 +15,7 @@ public class TutorialFirstPlay
             return;
 
         LobbySongButton firstItem = songListScroll.GetScrollItemByIndex(0) as LobbySongButton;
-        if (!(bool)firstItem)
+        if (!firstItem)
             return;
 
         firstItem.ShowFocus();
