@@ -60,8 +60,6 @@ public class DynamicCanvasScaler : MonoBehaviour
     /// </summary>
     public Vector2 ScreenToCansvasPos(Vector2 screenPos)
     {
-        float tmpReferenceResolution = scaler.referenceResolution.x / scaler.referenceResolution.y;
-        float tmpScreenAspect = Screen.width / (float)Screen.height;
         Vector2 normalizeScreenPos = new Vector2(screenPos.x / Screen.width, screenPos.y / Screen.height);
 
         return new Vector2(RT.rect.width, RT.rect.height) * normalizeScreenPos;
@@ -72,9 +70,6 @@ public class DynamicCanvasScaler : MonoBehaviour
     /// </summary>
     public Vector2 ViewPortToCansvasPos(Vector2 viewportPos)
     {
-        float tmpReferenceResolution = scaler.referenceResolution.x / scaler.referenceResolution.y;
-        float tmpScreenAspect = Screen.width / (float)Screen.height;
-
         return new Vector2(RT.rect.width, RT.rect.height) * viewportPos;
     }
 }

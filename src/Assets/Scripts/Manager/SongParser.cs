@@ -200,7 +200,7 @@ public class SongParser
     }
 
 
-    private static int GetPutTilePos(TileGenerateType generateType, List<int> emptyPosList, int totalLine, List<Chord> cordList, int curIndex)
+    private static int GetPutTilePos(TileGenerateType generateType, List<int> emptyPosList, int totalLine, List<Chord> chords, int curIndex)
     {
         if (generateType == TileGenerateType.Normal || generateType == TileGenerateType.Long)
         {
@@ -232,10 +232,10 @@ public class SongParser
                 }
             }
 
-            if (totalLine == 4 && curIndex < cordList.Count - 1)
+            if (totalLine == 4 && curIndex < chords.Count - 1)
             {
-                if (cordList[curIndex + 1].tileGenerateType == TileGenerateType.Normal_Big
-                || cordList[curIndex + 1].tileGenerateType == TileGenerateType.Long_Big)
+                if (chords[curIndex + 1].tileGenerateType == TileGenerateType.Normal_Big
+                || chords[curIndex + 1].tileGenerateType == TileGenerateType.Long_Big)
                 {
                     availablePosList.Remove(1);
                 }
