@@ -6,7 +6,7 @@ public class SongItem : MonoBehaviour
     [SerializeField]
     private Text textSongName;
 
-    public void Setdata(SongData songData)
+    public void SetData(SongData songData)
     {
         string songName = MonoSingleton<LocalizingStringManager>.Instance.GetSongName(songData.id);
         MonoSingleton<LocalizingStringManager>.Instance.SetTextString(textSongName, songName);

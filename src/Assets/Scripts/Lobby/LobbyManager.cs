@@ -96,7 +96,7 @@ public class LobbyManager : MonoSingleton<LobbyManager>
 
     public void OpenCustomize()
     {
-        MonoSingleton<UIManager>.Instance.OpenCustomaizePopup(OpenPopupCustomizeWhere.Lobby);
+        MonoSingleton<UIManager>.Instance.OpenCustomizePopup(OpenPopupCustomizeWhere.Lobby);
     }
 
     public void OpenDailySpin()

@@ -195,7 +195,7 @@ public class GameManager : MonoSingleton<GameManager>
                 
         MonoSingleton<PlayerDataManager>.Instance.SaveData();
         
-        if(MonoSingleton<PlayerDataManager>.Instance.GetSesseionPlayCount()%2==0)
+        if(MonoSingleton<PlayerDataManager>.Instance.GetSessionPlayCount()%2==0)
         {
             MonoSingleton<AdMobManager>.Instance.ShowInterstitial(InterstitialADPlcacement.Result);
         }

@@ -154,7 +154,7 @@ public class UIManager : MonoSingleton<UIManager>
         Debug.Log("进去商店界面");
     }
 
-    public void OpenCustomaizePopup(OpenPopupCustomizeWhere where)
+    public void OpenCustomizePopup(OpenPopupCustomizeWhere where)
     {
         PlayerDataManager.Instance.AddOpenCustomizeCount();
         LobbyManager.Instance.SetCustomizeNotice();

@@ -46,7 +46,7 @@ public class CustomizeItemScrollItem : DynamicScrollItem<CustomizeItemData>
         if (popupCustomizeTile)
         {
             CustomizedTileData customizedTileData = popupCustomizeTile.GetSelectedCustomTile();
-            if (customizedTileData != null && customizedTileData.Conatains(customizeItemData))
+            if (customizedTileData != null && customizedTileData.Contains(customizeItemData))
                 ImageSelect.enabled = true;
             else
                 ImageSelect.enabled = false;

@@ -18,7 +18,7 @@ public class CustomizedTileData : ScrollData
         tileName = defaultName;
     }
 
-    public bool Conatains(CustomizeItemData itemData)
+    public bool Contains(CustomizeItemData itemData)
     {
         int checkVal = -1;
 

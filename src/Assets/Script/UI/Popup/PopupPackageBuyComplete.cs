@@ -25,7 +25,7 @@ public class PopupPackageBuyComplete : Popup {
 		switch (moveTarget) {
 		case MoveTargetAfterBuyPackage.Customize:
 			MonoSingleton<PopupManager>.Instance.CloseAllPopup ();
-			MonoSingleton<UIManager>.Instance.OpenCustomaizePopup (OpenPopupCustomizeWhere.After_Purchase);
+			MonoSingleton<UIManager>.Instance.OpenCustomizePopup (OpenPopupCustomizeWhere.After_Purchase);
 			break;
 		}
 	}

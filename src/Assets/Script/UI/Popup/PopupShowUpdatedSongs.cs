@@ -17,7 +17,7 @@ public class PopupShowUpdatedSongs : Popup
                 continue;
             }
             updatedSongItems[i].gameObject.SetActive(true);
-            updatedSongItems[i].Setdata(updatedSongs[i]);
+            updatedSongItems[i].SetData(updatedSongs[i]);
         }
     }
 }

@@ -37,7 +37,7 @@ public class PopupSongPack : Popup
                 }
 
                 SongItems[i].gameObject.SetActive(true);
-                SongItems[i].Setdata(MonoSingleton<GameDataManager>.Instance.songs[indices[i]]);
+                SongItems[i].SetData(MonoSingleton<GameDataManager>.Instance.songs[indices[i]]);
             }
         }
     }

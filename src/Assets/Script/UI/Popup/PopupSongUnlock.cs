@@ -16,7 +16,7 @@ public class PopupSongUnlock : Popup
                 continue;
             }
             SongItems[i].gameObject.SetActive(true);
-            SongItems[i].Setdata(MonoSingleton<GameDataManager>.Instance.songs[unlockedSongList[i]]);
+            SongItems[i].SetData(MonoSingleton<GameDataManager>.Instance.songs[unlockedSongList[i]]);
         }
     }
 }

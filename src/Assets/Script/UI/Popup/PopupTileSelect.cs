@@ -120,6 +120,6 @@ public class PopupTileSelect : Popup
     public void OpenPopupCustomizeTile()
     {
         OnPopupClose();
-        MonoSingleton<UIManager>.Instance.OpenCustomaizePopup(OpenPopupCustomizeWhere.TILE_TAP);
+        MonoSingleton<UIManager>.Instance.OpenCustomizePopup(OpenPopupCustomizeWhere.TILE_TAP);
     }
 }

@@ -325,7 +325,7 @@ public class PlayerDataManager : MonoSingleton<PlayerDataManager>
         return data.clearSongs.Count;
     }
 
-    public int GetSesseionPlayCount()
+    public int GetSessionPlayCount()
     {
         return sessionPlayCount;
     }
